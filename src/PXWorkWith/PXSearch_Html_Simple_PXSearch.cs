@@ -5,8 +5,8 @@ namespace Artech.TemplateEngine
     using System.Xml;
     using System.ComponentModel;
     using System.Collections.Generic;
-    using SyriVia.Patterns.PXTools.Helper;
-    using SyriVia.Patterns.PXWorkWith.Helpers;
+    using PuntoExe.Patterns.PXTools.Helper;
+    using PuntoExe.Patterns.PXWorkWith.Helpers;
     using Artech.Helper;
     using Artech.Architecture.Common.Objects;
     using WebForm = Artech.Genexus.Common.Helpers.WebForm;

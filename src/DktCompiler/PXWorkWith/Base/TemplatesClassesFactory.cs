@@ -17,7 +17,7 @@ namespace Artech.TemplateEngine
 
 		{
 			
-		if ( templateName=="PromptWebForm" ) {		return ( new PromptWebForm() ); }
+		if ( templateName=="PromptWebForm" ) {		return ( new GridWebForm() ); }
 		if ( templateName=="GridWebForm" ) {		return ( new GridWebForm() ); }
 		if ( templateName=="FilterTemplate" ) {		return ( new FilterTemplate() ); }
 		if ( templateName=="FixedData" ) {		return ( new FixedData() ); }

@@ -16,8 +16,8 @@ namespace Artech.TemplateEngine
     using Artech.Architecture.Common.Services;
     using Artech.Common.Helpers.Names;
     using Artech.Common.Helpers.Structure;
-    using SyriVia.Patterns.PXTools.Helper;
-    using SyriVia.Patterns.PXWorkWith.Helpers;
+    using PuntoExe.Patterns.PXTools.Helper;
+    using PuntoExe.Patterns.PXWorkWith.Helpers;
 
     [Serializable]
     public class FixedData : Template, ITemplateInterface, ITemplateInfoInterface
