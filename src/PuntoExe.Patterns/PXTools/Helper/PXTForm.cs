@@ -29,10 +29,7 @@ namespace PuntoExe.Patterns.PXTools.Helper
 		public static string BeginTable(string name, string themeClass, int cellPadding, int cellSpacing, string rules, int border, Dictionary<string, object> properties)
 		{
 			Dictionary<string, object> tableProperties = new Dictionary<string, object> { { "rules", rules }, { "border", border } };
-			if (properties != null)
-				foreach (KeyValuePair<string, object> property in properties)
-					tableProperties[property.Key] = property.Value;
-			return WithProperties(WebForm.BeginTable(name, themeClass, cellPadding, cellSpacing), tableProperties);
+			return WithProperties(WebForm.BeginTable(name, themeClass, cellPadding, cellSpacing), Merge(tableProperties, properties));
 		}
 
 		public static string GridVariable(string name, string themeClass, string title)
@@ -48,10 +45,7 @@ namespace PuntoExe.Patterns.PXTools.Helper
 		public static string GridVariable(string name, string themeClass, string title, bool visible, string style, Dictionary<string, object> properties)
 		{
 			Dictionary<string, object> columnProperties = new Dictionary<string, object> { { "Title", title }, { "Visible", visible ? "True" : "False" } };
-			if (properties != null)
-				foreach (KeyValuePair<string, object> property in properties)
-					columnProperties[property.Key] = property.Value;
-			return WebForm.Variable(name, themeClass, style, columnProperties);
+			return WebForm.Variable(name, themeClass, style, Merge(columnProperties, properties));
 		}
 
 		public static string Timer(string interval)
@@ -92,6 +86,14 @@ namespace PuntoExe.Patterns.PXTools.Helper
 			foreach (KeyValuePair<string, object> property in properties)
 				text.Append(Attr(property.Key, property.Value));
 			return text.Append(control.Substring(end)).ToString();
+		}
+
+		private static Dictionary<string, object> Merge(Dictionary<string, object> properties, Dictionary<string, object> more)
+		{
+			if (more != null)
+				foreach (KeyValuePair<string, object> property in more)
+					properties[property.Key] = property.Value;
+			return properties;
 		}
 
 		private static string Attr(string name, object value)
