@@ -75,7 +75,7 @@ namespace PuntoExe.Patterns.PXWorkWith
 		public bool IsPopup => Type == Global.ObjType.Prompt;
 		public bool HasMultiRowActionsWithSelectionRows => Actions.Any(action => Global.AttributeValue(action.Node, "multiRow") == "true");
 		public bool HasTextGridActions => Actions.Any(action => action.ControlType == ActionGeneral.ControlEnumType.Combo);
-		public bool HasTextGridConditionActions => Actions.Any(action => IsCombo(action.Node) && Global.AttributeValue(action.Node, "condition") != "");
+		public bool HasTextGridConditionActions => Actions.Any(action => action.ControlType == ActionGeneral.ControlEnumType.Combo && Global.AttributeValue(action.Node, "condition") != "");
 
 		public string UsePagingButtons => Global.AttributeValue(MainNode, "usePagingButtons");
 		public string ShowProgramName => Global.AttributeValue(MainNode, "showProgramName");

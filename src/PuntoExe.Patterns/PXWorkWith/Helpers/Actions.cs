@@ -165,7 +165,8 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 	// display="true" edit="true"/>), and the actions of the two-pane dialog.
 	public class TrnModes
 	{
-		private static readonly string[] Names = { "Insert", "Update", "Delete", "Display", "Edit", "AddSelected", "AddAll", "RemoveSelected", "RemoveAll" };
+		private static readonly string[] TwoPaneActions = { "AddSelected", "AddAll", "RemoveSelected", "RemoveAll" };
+		private static readonly string[] Names = new[] { "Insert", "Update", "Delete", "Display", "Edit" }.Concat(TwoPaneActions).ToArray();
 
 		private readonly XmlNode m_Modes;
 		private readonly bool m_TwoPane;
@@ -193,7 +194,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 
 		private bool Enabled(string mode)
 		{
-			return System.Array.IndexOf(Names, mode) > 4 ? m_TwoPane : Global.AttributeValue(m_Modes, mode.ToLower()) == "true";
+			return TwoPaneActions.Contains(mode) ? m_TwoPane : Global.AttributeValue(m_Modes, mode.ToLower()) == "true";
 		}
 
 		private string ToHtml(string mode)

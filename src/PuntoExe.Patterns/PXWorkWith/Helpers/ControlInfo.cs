@@ -20,7 +20,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 
 		public static string AttributeInWebpanel(XmlNode node, XmlNode mainNode, KBModel model)
 		{
-			Dictionary<string, object> properties = Properties(node, false);
+			Dictionary<string, object> properties = PanelProperties(node, false);
 			properties["class"] = ThemeClass(node);
 			return PXTForm.WithProperties(WebForm.Attribute(Global.NodeName(node)), properties);
 		}
@@ -33,17 +33,17 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 
 		public static string AttributeAsVariableInWebpanel(XmlNode node, XmlNode mainNode, bool readOnly, KBModel model)
 		{
-			return WebForm.Variable(Global.NodeName(node), ThemeClass(node), null, Properties(node, readOnly));
+			return WebForm.Variable(Global.NodeName(node), ThemeClass(node), null, PanelProperties(node, readOnly));
 		}
 
 		public static string VariableInWebpanel(XmlNode node, XmlNode mainNode, KBModel model)
 		{
-			return WebForm.Variable(Global.NodeName(node), ThemeClass(node), null, Properties(node, false));
+			return WebForm.Variable(Global.NodeName(node), ThemeClass(node), null, PanelProperties(node, false));
 		}
 
 		public static string AttributeInWebpanelGrid(XmlNode node, bool notEditable, KBModel model)
 		{
-			Dictionary<string, object> properties = GridProperties(node, notEditable, false);
+			Dictionary<string, object> properties = Properties(node, false, notEditable);
 			properties["class"] = ThemeClass(node);
 			properties["Title"] = Global.NodeDescription(node);
 			properties["Visible"] = Visible(node) ? "True" : "False";
@@ -53,7 +53,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 		// The attribute's value in a grid variable of the name given, read only unless told.
 		public static string AttributeInWebpanelGridAsVariable(XmlNode node, string name, bool notEditable = false, bool readOnly = true)
 		{
-			return PXTForm.GridVariable(name, ThemeClass(node), Global.NodeDescription(node), Visible(node), null, GridProperties(node, notEditable, readOnly));
+			return PXTForm.GridVariable(name, ThemeClass(node), Global.NodeDescription(node), Visible(node), null, Properties(node, readOnly, notEditable));
 		}
 
 		public static string VariableInWebpanelGrid(XmlNode node, bool notEditable)
@@ -92,22 +92,22 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 			return Global.AttributeValue(node, "visible").ToLower() != "false";
 		}
 
-		private static Dictionary<string, object> Properties(XmlNode node, bool readOnly)
+		private static Dictionary<string, object> Properties(XmlNode node, bool readOnly, bool notEditable)
 		{
 			Dictionary<string, object> properties = new Dictionary<string, object> { { "Tooltip", Global.AttributeValue(node, "tooltipText") } };
 			if (readOnly || Global.AttributeValue(node, "readOnly").ToLower() == "true")
 				properties["ReadOnly"] = "True";
-			if (!Visible(node))
-				properties["Visible"] = "False";
+			if (notEditable)
+				properties["Enabled"] = "False";
 			return properties;
 		}
 
-		private static Dictionary<string, object> GridProperties(XmlNode node, bool notEditable, bool readOnly)
+		// A control of the web panel says Visible only where it is hidden.
+		private static Dictionary<string, object> PanelProperties(XmlNode node, bool readOnly)
 		{
-			Dictionary<string, object> properties = Properties(node, readOnly);
-			properties.Remove("Visible");
-			if (notEditable)
-				properties["Enabled"] = "False";
+			Dictionary<string, object> properties = Properties(node, readOnly, false);
+			if (!Visible(node))
+				properties["Visible"] = "False";
 			return properties;
 		}
 	}
