@@ -83,12 +83,12 @@ namespace PuntoExe.Patterns.PXWorkWith
 		public bool AllowPageJump => Flag(nameof(AllowPageJump));
 		public bool AllowPageRowsChange => Flag(nameof(AllowPageRowsChange));
 		public bool ShowPagingStatus => Flag(nameof(ShowPagingStatus));
-		public ActionGeneral PagingFirst => StandardAction(nameof(PagingFirst));
-		public ActionGeneral PagingPrevious => StandardAction(nameof(PagingPrevious));
-		public ActionGeneral PagingNext => StandardAction(nameof(PagingNext));
-		public ActionGeneral PagingLast => StandardAction(nameof(PagingLast));
-		public ActionGeneral PagingPageJump => StandardAction(nameof(PagingPageJump));
-		public ActionGeneral PagingPageRows => StandardAction(nameof(PagingPageRows));
+		public ActionGeneral PagingFirst => ActionGeneral.Standard(nameof(PagingFirst));
+		public ActionGeneral PagingPrevious => ActionGeneral.Standard(nameof(PagingPrevious));
+		public ActionGeneral PagingNext => ActionGeneral.Standard(nameof(PagingNext));
+		public ActionGeneral PagingLast => ActionGeneral.Standard(nameof(PagingLast));
+		public ActionGeneral PagingPageJump => ActionGeneral.Standard(nameof(PagingPageJump));
+		public ActionGeneral PagingPageRows => ActionGeneral.Standard(nameof(PagingPageRows));
 
 		public bool UseTwoPaneDialog => Flag(nameof(UseTwoPaneDialog));
 		public bool GenerateSearch => Flag(nameof(GenerateSearch));
@@ -117,11 +117,6 @@ namespace PuntoExe.Patterns.PXWorkWith
 		private bool Flag(string member)
 		{
 			return Global.AttributeValue(MainNode, char.ToLower(member[0]) + member.Substring(1)).ToLower() == "true";
-		}
-
-		private static ActionGeneral StandardAction(string name)
-		{
-			return new ActionGeneral(GlobalWorkWithConfig.Config.Action(name));
 		}
 
 		// An action stands above the grid unless its position says bottom or grid.

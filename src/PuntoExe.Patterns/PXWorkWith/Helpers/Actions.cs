@@ -18,6 +18,12 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 			Node = node;
 		}
 
+		// The pattern's standard action of that name, as the settings in force define it.
+		internal static ActionGeneral Standard(string name)
+		{
+			return new ActionGeneral(GlobalWorkWithConfig.Config.Action(name));
+		}
+
 		public XmlNode Node { get; }
 		public string Name => Global.NodeName(Node);
 		public string Caption => Global.AttributeValue(Node, "caption") != "" ? Global.AttributeValue(Node, "caption") : Name;
@@ -199,7 +205,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 
 		private string ToHtml(string mode)
 		{
-			return Enabled(mode) ? new ActionGeneral(GlobalWorkWithConfig.Config.Action(mode)).ToHtmlImage() : "";
+			return Enabled(mode) ? ActionGeneral.Standard(mode).ToHtmlImage() : "";
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 		{
 			if (!HasPrompt(node))
 				return "";
-			ActionGeneral prompt = new ActionGeneral(GlobalWorkWithConfig.Config.Action("Prompt"));
+			ActionGeneral prompt = ActionGeneral.Standard("Prompt");
 			return PXTForm.Image("imgprompt_" + Global.NodeName(node), prompt.Image,
 				GlobalWorkWithConfig.Config.Theme("ImageAction"), Global.AttributeValue(node, "prompt"), prompt.Caption);
 		}
@@ -26,7 +26,7 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 		{
 			if (!HasPrompt(node))
 				return "";
-			ActionGeneral prompt = new ActionGeneral(GlobalWorkWithConfig.Config.Action("Prompt"));
+			ActionGeneral prompt = ActionGeneral.Standard("Prompt");
 			Dictionary<string, object> properties = new Dictionary<string, object> { { "Event", Global.AttributeValue(node, "prompt") }, { "Image", prompt.Image }, { "Tooltip", prompt.Caption } };
 			return PXTForm.GridVariable("prompt_" + Global.NodeName(node), GlobalWorkWithConfig.Config.Theme("ImageAction"), "", true, null, properties);
 		}
