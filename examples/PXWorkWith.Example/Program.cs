@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Xml;
 using Artech.Architecture.Common.Objects;
+using Artech.Packages.Patterns;
 using Artech.TemplateEngine;
 using PuntoExe.Patterns.PXWorkWith;
 
@@ -30,9 +31,18 @@ public static class Program
 		template.SetProperty("Instance", new PXWorkWithInstance(model, document));
 		template.SetProperty("GridElement", new UGridElement(gridNode));
 		template.SetProperty("GridNode", gridNode);
+		// As GeneXus, keep no half-written form: write it out only once the render has completed.
+		StringWriter form = new StringWriter();
 		bool newLinePending = false;
-		template.Render(Console.Out, ref newLinePending);
-		Console.WriteLine();
+		try
+		{
+			template.Render(form, ref newLinePending);
+		}
+		catch (PatternApplicationException e)
+		{
+			return Fail(e.Message.Replace("\r", " ").Replace("\n", " "));
+		}
+		Console.WriteLine(form.ToString());
 		return 0;
 	}
 
