@@ -304,7 +304,7 @@ namespace Artech.TemplateEngine
                                 if (Global.AttributeValue(child, "height") != string.Empty)
                                     tableProperties.Add("height", Global.AttributeValue(child, "height"));
                                 XmlAttribute formCaptionAttribute = child.OwnerDocument.CreateAttribute("formCaption");
-                                node.Attributes.Append(formCaptionAttribute);
+                                child.Attributes.Append(formCaptionAttribute);
                                 formCaptionAttribute.Value = FormCaption;
                                 Write(writer, "\t\t\t\t\t\t\t\t\t");
                                 Write(writer, PXTForm.BeginTable("", "", 0, 0, "none", 0, tableProperties));

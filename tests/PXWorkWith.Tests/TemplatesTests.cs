@@ -91,6 +91,13 @@ namespace PXWorkWith.Tests
 				"name=\"G\"", "htmFormsFin", "<gxVariable name=\"H\"", "event=\"PromptH\"", "name=\"imgRefresh\"", "</TR>");
 			Assert.DoesNotContain("imgSearch", html);
 			Assert.Equal("TextBlockH", filter.SelectSingleNode("attribute").Attributes["descriptionId"].Value);
+
+			XmlNode row = Host.Node("<attributes><row><variable name='A'/><commanderForms name='Forms'><form/></commanderForms></row></attributes>");
+			Host.RenderSection("FilterTemplate", ("filterAttributes", row), ("mainNode", row), ("programName", "WWThing"),
+				("FormCaption", "Tab"), ("showRefresh", false), ("vars", null), ("promptLists", new PromptLists()),
+				("generateSearch", false), ("KBModel", null));
+			Assert.Equal("Tab", row.SelectSingleNode("row/commanderForms").Attributes["formCaption"]?.Value);
+			Assert.Null(row.SelectSingleNode("row").Attributes["formCaption"]);
 		}
 
 		[Fact]
