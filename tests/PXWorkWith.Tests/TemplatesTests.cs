@@ -92,12 +92,12 @@ namespace PXWorkWith.Tests
 			Assert.DoesNotContain("imgSearch", html);
 			Assert.Equal("TextBlockH", filter.SelectSingleNode("attribute").Attributes["descriptionId"].Value);
 
-			XmlNode row = Host.Node("<attributes><row><variable name='A'/><commanderForms name='Forms'><form/></commanderForms></row></attributes>");
-			Host.RenderSection("FilterTemplate", ("filterAttributes", row), ("mainNode", row), ("programName", "WWThing"),
+			XmlNode rowWithForms = Host.Node("<attributes><row><variable name='A'/><commanderForms name='Forms'><form/></commanderForms></row></attributes>");
+			Host.RenderSection("FilterTemplate", ("filterAttributes", rowWithForms), ("mainNode", rowWithForms), ("programName", "WWThing"),
 				("FormCaption", "Tab"), ("showRefresh", false), ("vars", null), ("promptLists", new PromptLists()),
 				("generateSearch", false), ("KBModel", null));
-			Assert.Equal("Tab", row.SelectSingleNode("row/commanderForms").Attributes["formCaption"]?.Value);
-			Assert.Null(row.SelectSingleNode("row").Attributes["formCaption"]);
+			Assert.Equal("Tab", rowWithForms.SelectSingleNode("row/commanderForms").Attributes["formCaption"]?.Value);
+			Assert.Null(rowWithForms.SelectSingleNode("row").Attributes["formCaption"]);
 		}
 
 		[Fact]
