@@ -717,7 +717,7 @@ namespace Artech.TemplateEngine
             return table;
         }
         
-        private static string myDirectoryName = @"P:\Patterns\SyriVia\5.0\for XTilo\DktCompiler\PXWorkWith\";
+        private static string myDirectoryName = @"P:\Patterns\PuntoExe\5.0\for XTilo\DktCompiler\PXWorkWith\";
         
         public static string myLanguageString = "C#";
         

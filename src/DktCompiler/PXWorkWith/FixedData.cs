@@ -30,7 +30,7 @@ namespace Artech.TemplateEngine
         {
         }
 
-        private static string myDirectoryName = "P:\\Patterns\\SyriVia\\5.0\\for XTilo\\DktCompiler\\PXWorkWith\\";
+        private static string myDirectoryName = "P:\\Patterns\\PuntoExe\\5.0\\for XTilo\\DktCompiler\\PXWorkWith\\";
         /// <summary>
         /// INTERNAL USE (Artech) Property to set and get directory where templates will be saved in GX.
         /// </summary>
