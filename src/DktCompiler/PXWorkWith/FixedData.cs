@@ -229,14 +229,14 @@ namespace Artech.TemplateEngine
 			if (this.FixedAttributesNode != null)
 			{
             
-int widthDependant = 1;
-int widthAbsolute = 1;
-int rectangleAbsolutos = 1;
+int textBlockIndex = 1;
+int columnIndex = 1;
+int rectangleIndex = 1;
 int colspan;
 ColumnsDependant columnsDependants = new ColumnsDependant(FixedAttributesNode, FixedAttributesNode);
 string tableClass = "";
-ActionButtons ActionButton = new ActionButtons(FixedAttributesNode, KBModel);
-ImageActions ImageActions = new ImageActions(FixedAttributesNode, KBModel);
+ActionButtons actionButtons = new ActionButtons(FixedAttributesNode, KBModel);
+ImageActions imageActions = new ImageActions(FixedAttributesNode, KBModel);
 
 
                 if (FixedAttributesNode.ChildNodes.Count > 0)
@@ -273,7 +273,7 @@ base.Write(writer, (" "));
 base.Write(writer, "class=\"");
                         base.Write(writer, (Global.CategoryCellClass(child, mainNode)));
 base.Write(writer, "\">\r\n\t\t\t\t\t\t\t");
-                        base.Write(writer, (PXTForm.TextBlock(FormCaption + "CategoryText" + widthDependant.ToString(), Global.NodeDescription(child), Global.CategoryClass(child))));
+                        base.Write(writer, (PXTForm.TextBlock(FormCaption + "CategoryText" + textBlockIndex.ToString(), Global.NodeDescription(child), Global.CategoryClass(child))));
 base.Write(writer, "\r\n\t\t\t\t\t\t");
                         base.Write(writer, "</TD>\r\n");
                                 if (child.ChildNodes.Count > 0)
@@ -281,7 +281,7 @@ base.Write(writer, "\r\n\t\t\t\t\t\t");
 base.Write(writer, "\t\t\t\t\t");
                         base.Write(writer, "</TR>\r\n\t\t\t\t\t<TR>\r\n");
                                 }
-							widthDependant++;
+							textBlockIndex++;
                             }
 
 
@@ -294,8 +294,8 @@ base.Write(writer, "\t\t\t\t\t");
 									textBlockName = "";
 									if (child.FirstChild.Name == "label" && Global.NodeName(child.FirstChild) == String.Empty)
 										{
-											textBlockName = "LabelText" + FormCaption + widthDependant.ToString();
-											widthDependant++;
+											textBlockName = "LabelText" + FormCaption + textBlockIndex.ToString();
+											textBlockIndex++;
 										}
 									else
 										textBlockName = Global.TextBlockName(child.FirstChild);
@@ -386,14 +386,14 @@ base.Write(writer, "\">\r\n");
 											textBlockName = "";
 												if (Global.NodeName(dt) == String.Empty)
 												{
-													textBlockName = "LabelText" + FormCaption + widthDependant.ToString();
-													widthDependant++;
+													textBlockName = "LabelText" + FormCaption + textBlockIndex.ToString();
+													textBlockIndex++;
 												}
 												else
 													textBlockName = Global.TextBlockName(dt);
-												string labelClass1 = Global.LabelClass(dt, mainNode);
+												string labelClass = Global.LabelClass(dt, mainNode);
 base.Write(writer, "\t\t\t\t\t\t\t\t\t");
-                        base.Write(writer, (PXTForm.TextBlock(textBlockName, Global.NodeDescription(dt), labelClass1)));
+                        base.Write(writer, (PXTForm.TextBlock(textBlockName, Global.NodeDescription(dt), labelClass)));
 base.Write(writer, "\r\n");
 }
 									}
@@ -402,12 +402,11 @@ base.Write(writer, "\r\n");
 										if (dt.Name == "action")
 										{
 base.Write(writer, "\t\t\t\t\t\t\t\t\t");
-                        base.Write(writer, (GlobalWW.FormActionToHtml(dt, ActionButton, ImageActions)));
+                        base.Write(writer, (GlobalWW.FormActionToHtml(dt, actionButtons, imageActions)));
 base.Write(writer, "\r\n");
 									}
 									else
 									{
-										ControlInfo ci = new ControlInfo(dt);
 										if (n != 0)
 										{
 										if (Global.NodeDescription(dt) != String.Empty)
@@ -443,8 +442,8 @@ base.Write(writer, "\r\n");
 										}
 										else
 										{
-											bool HasPrompt = promptLists.HasPrompt(dt);
-											if (HasPrompt)
+											bool hasPrompt = promptLists.HasPrompt(dt);
+											if (hasPrompt)
 											{
 base.Write(writer, "\t\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, PXTForm.BeginTable("", "", 0, 0, "", 0));
@@ -454,7 +453,7 @@ base.Write(writer, "\r\n\t\t\t\t\t\t\t\t\t\t\t");
 base.Write(writer, "\t\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, (ControlInfo.VariableInWebpanel(dt, mainNode, KBModel)));
 base.Write(writer, "\r\n");
-											if (HasPrompt)
+											if (hasPrompt)
 											{
 base.Write(writer, "\t\t\t\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, "</TD>\r\n\t\t\t\t\t\t\t\t\t\t\t\t<TD>\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t");
@@ -510,19 +509,19 @@ base.Write(writer, "\r\n");
 }
 base.Write(writer, "\t\t\t\t\t\t\t\t");
                         base.Write(writer, "<TR>\r\n");
-                            foreach (XmlNode columncolumns in child)
+                            foreach (XmlNode column in child)
 							{
-								String maximizedTableWidth = "";
-								if (Global.AttributeValue(columncolumns, "width") != String.Empty)
-									maximizedTableWidth = " width='" + Global.AttributeValue(columncolumns, "width") + "'";
+								String columnWidth = "";
+								if (Global.AttributeValue(column, "width") != String.Empty)
+									columnWidth = " width='" + Global.AttributeValue(column, "width") + "'";
 base.Write(writer, "\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, "<TD valign=\"top\" height='100%' ");
-                        base.Write(writer, (maximizedTableWidth));
+                        base.Write(writer, (columnWidth));
 base.Write(writer, ">\r\n");
-String formCaption = FormCaption + "Col" + widthAbsolute.ToString();
-								widthAbsolute++;
+String formCaption = FormCaption + "Col" + columnIndex.ToString();
+								columnIndex++;
 								
-								if (Global.AttributeValue(columncolumns, "maximized").ToLower() == "true")
+								if (Global.AttributeValue(column, "maximized").ToLower() == "true")
 								{
 base.Write(writer, "\t\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, PXTForm.BeginTable("", GlobalWorkWithConfig.Config.Theme("MaximizedTable"), 0, 0, "none", 0));
@@ -530,11 +529,11 @@ base.Write(writer, "\r\n");
 }
 								else
 								{
-									Dictionary<string, Object> TableParms = new Dictionary<string, Object>();
-									TableParms.Add("width","1");
+									Dictionary<string, Object> tableProperties = new Dictionary<string, Object>();
+									tableProperties.Add("width","1");
 
 base.Write(writer, "\t\t\t\t\t\t\t\t\t\t");
-                        base.Write(writer, PXTForm.BeginTable("", "", 0, 0, "none", 0, TableParms));
+                        base.Write(writer, PXTForm.BeginTable("", "", 0, 0, "none", 0, tableProperties));
 base.Write(writer, "\r\n");
 }
 
@@ -542,7 +541,7 @@ base.Write(writer, "\r\n");
 								if (m_FixedData != null)
 								{
 									m_FixedData.SetProperty("IndentLevel", base.IndentLevel);
-									m_FixedData.SetProperty("FixedAttributesNode", columncolumns);
+									m_FixedData.SetProperty("FixedAttributesNode", column);
 									m_FixedData.SetProperty("mainNode", mainNode);
 									m_FixedData.SetProperty("FormCaption", formCaption);
 									m_FixedData.SetProperty("ParameterList", ParameterList);
@@ -566,8 +565,8 @@ base.Write(writer, "\r\n\t\t\t\t\t\t");
 							else
 								if (child.Name == "rectangle")
 									{
-										String formCaption = FormCaption + "Rec" + rectangleAbsolutos.ToString();
-										rectangleAbsolutos++;
+										String formCaption = FormCaption + "Rec" + rectangleIndex.ToString();
+										rectangleIndex++;
 
 base.Write(writer, "\t\t\t\t\t\t");
                         base.Write(writer, "<TD ");
@@ -609,8 +608,8 @@ base.Write(writer, "\t\t\t\t\t\t\t\r\n\t\t\t\t\t\t");
 								string textBlockName = "";
 								if (Global.NodeName(child) == String.Empty)
 								{
-									textBlockName = "LabelText" + FormCaption + widthDependant.ToString();
-									widthDependant++;
+									textBlockName = "LabelText" + FormCaption + textBlockIndex.ToString();
+									textBlockIndex++;
 								}
 								else
 									textBlockName = Global.TextBlockName(child);
@@ -647,7 +646,7 @@ base.Write(writer, (" "));
 base.Write(writer, "class='");
                         base.Write(writer, (Global.AttributeCellClass(mainNode)));
 base.Write(writer, "'>\r\n\t\t\t\t\t\t\t");
-                        base.Write(writer, (GlobalWW.FormActionToHtml(child, ActionButton, ImageActions)));
+                        base.Write(writer, (GlobalWW.FormActionToHtml(child, actionButtons, imageActions)));
 base.Write(writer, "\r\n\t\t\t\t\t\t");
                         base.Write(writer, "</TD>\r\n");
 							}
@@ -691,8 +690,8 @@ base.Write(writer, "\r\n");
 								}
 								else
 								{
-                                bool HasPrompt = promptLists.HasPrompt(child);
-									if (HasPrompt)
+                                bool hasPrompt = promptLists.HasPrompt(child);
+									if (hasPrompt)
 									{
 base.Write(writer, "\t\t\t\t\t\t\t");
                         base.Write(writer, PXTForm.BeginTable("", "", 0, 0, "", 0));
@@ -702,7 +701,7 @@ base.Write(writer, "\r\n\t\t\t\t\t\t\t\t");
 base.Write(writer, "\t\t\t\t\t\t\t");
                         base.Write(writer, (ControlInfo.VariableInWebpanel(child, mainNode, KBModel)));
 base.Write(writer, "\r\n");
-									if (HasPrompt)
+									if (hasPrompt)
 									{
 base.Write(writer, "\t\t\t\t\t\t\t\t\t");
                         base.Write(writer, "</TD>\r\n\t\t\t\t\t\t\t\t\t<TD>\r\n\t\t\t\t\t\t\t\t\t\t");
@@ -744,17 +743,17 @@ base.Write(writer, "\r\n\t\t\t");
             PropertyTable result = new PropertyTable();
             
             PropertySpec prop = new PropertySpec("FixedAttributesNode", typeof(XmlNode), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			prop = new PropertySpec("mainNode", typeof(XmlNode), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			prop = new PropertySpec("FormCaption", typeof(String), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			prop = new PropertySpec("ParameterList", typeof(ParameterList), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			prop = new PropertySpec("promptLists", typeof(PromptLists), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			prop = new PropertySpec("KBModel", typeof(Artech.Architecture.Common.Objects.KBModel), "", "");
-			((PropertyBag)result).Properties.Add(prop);
+			result.Properties.Add(prop);
 			return result;
         }
 

@@ -9,15 +9,8 @@ namespace PuntoExe.Patterns.PXWorkWith.Helpers
 	// An attribute or a variable of the instance as a control of the web form or a column of its
 	// grid, with what its node says: <attribute name="" description="" themeClass="" readOnly="true"
 	// visible="false" tooltipText=""/>.
-	public class ControlInfo
+	public static class ControlInfo
 	{
-		private readonly XmlNode m_Node;
-
-		public ControlInfo(XmlNode node)
-		{
-			m_Node = node;
-		}
-
 		public static string AttributeInWebpanel(XmlNode node, XmlNode mainNode, KBModel model)
 		{
 			Dictionary<string, object> properties = PanelProperties(node, false);
