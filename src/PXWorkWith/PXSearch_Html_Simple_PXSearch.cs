@@ -204,7 +204,7 @@ namespace Artech.TemplateEngine
                             else
                             {
                                 textBlockName = Global.TextBlockName(node.FirstChild);
-                                labelClass = Global.LabelClass((XmlNode)null, node.FirstChild, mainNode);
+                                labelClass = Global.LabelClass(null, node.FirstChild, mainNode);
                             }
                             XmlAttribute descriptionId = node.FirstChild.OwnerDocument.CreateAttribute("descriptionId");
                             node.FirstChild.Attributes.Append(descriptionId);
@@ -348,7 +348,7 @@ namespace Artech.TemplateEngine
                                     child.Attributes.Append(descriptionId);
                                     descriptionId.Value = textBlockName;
                                     Write(writer, "\t\t\t\t\t\t\t\t\t");
-                                    Write(writer, PXTForm.TextBlock(textBlockName, description, Global.LabelClass((XmlNode)null, child, filterAttributes)));
+                                    Write(writer, PXTForm.TextBlock(textBlockName, description, Global.LabelClass(null, child, filterAttributes)));
                                     Write(writer, "\r\n\t\t\t\t\t\t\t\t");
                                     Write(writer, "</TD>\r\n\t\t\t\t\t\t\t\t<TD ");
                                     Write(writer, colSpan);
@@ -619,7 +619,7 @@ namespace Artech.TemplateEngine
                         node.Attributes.Append(descriptionId);
                         descriptionId.Value = textBlockName;
                         Write(writer, "\t\t\t\t\t\t");
-                        Write(writer, PXTForm.TextBlock(textBlockName, description, Global.LabelClass((XmlNode)null, node, mainNode)));
+                        Write(writer, PXTForm.TextBlock(textBlockName, description, Global.LabelClass(null, node, mainNode)));
                         Write(writer, "\r\n");
                     }
                     Write(writer, "\t\t\t\t\t");
