@@ -735,7 +735,7 @@ break;
 case TemplateElementType.WorkWithGrid_Attributes :
 	{
 string gridOrderExpression = "";
-bool addToParentGXUIControl = dktParameters.TemplateHelper.AttributeValue("AddToParentGXUIControl").ToLower() == "true" ? true : false ;
+bool addToParentGXUIControl = dktParameters.TemplateHelper.AttributeValue("AddToParentGXUIControl").ToLower() == "true";
 if (!dktParameters.TrnAsBC) gridOrderExpression = dktParameters.OrderOptions.GridOrderExpression();
 if (dktParameters.GridScroll)
 {
@@ -927,7 +927,7 @@ case TemplateElementType.WorkWithGridSelected_Attributes :
 	{
 if ( dktParameters.UseTwoPaneDialog )
 {
-bool addToParentGXUIControl = dktParameters.TemplateHelper.AttributeValue("AddToParentGXUIControl").ToLower() == "true" ? true : false ;
+bool addToParentGXUIControl = dktParameters.TemplateHelper.AttributeValue("AddToParentGXUIControl").ToLower() == "true";
 if (dktParameters.GridScroll)
 {
 Write( writer, "\t\t" );
@@ -1013,8 +1013,6 @@ case TemplateElementType.WorkWithImage_PaginationPagesNumberer :
 	{
 if ( dktParameters.ShowPagingStatus )
 {
-	HtmlControlDefault caoDescription = new HtmlControlDefault();
-	caoDescription.ReadOnly = true;
 Write( writer, "\t\t" );
 Write( writer, PXTForm.BeginTable("", "", 0, 0, "none", 0 ) );
 Write( writer, "\r\n\t\t\t" );

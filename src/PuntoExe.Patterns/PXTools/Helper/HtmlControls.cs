@@ -4,10 +4,8 @@ using System.Linq;
 namespace PuntoExe.Patterns.PXTools.Helper
 {
 	// The control properties of a variable, handed to WebForm.Variable as a dictionary.
-	public class HtmlControlDefault
+	public abstract class HtmlControlDefault
 	{
-		public bool ReadOnly { get; set; }
-
 		public Dictionary<string, object> ToDictionary()
 		{
 			Dictionary<string, object> properties = new Dictionary<string, object>();
@@ -15,11 +13,7 @@ namespace PuntoExe.Patterns.PXTools.Helper
 			return properties;
 		}
 
-		public virtual void AddToDictionary(Dictionary<string, object> properties)
-		{
-			if (ReadOnly)
-				properties["ReadOnly"] = "True";
-		}
+		public abstract void AddToDictionary(Dictionary<string, object> properties);
 	}
 
 	public class HtmlControlCheckbox : HtmlControlDefault
@@ -37,7 +31,6 @@ namespace PuntoExe.Patterns.PXTools.Helper
 
 		public override void AddToDictionary(Dictionary<string, object> properties)
 		{
-			base.AddToDictionary(properties);
 			properties["ControlType"] = "Check Box";
 			properties["Caption"] = m_Caption;
 			properties["CheckedValue"] = m_CheckedValue;
@@ -52,7 +45,6 @@ namespace PuntoExe.Patterns.PXTools.Helper
 
 		public override void AddToDictionary(Dictionary<string, object> properties)
 		{
-			base.AddToDictionary(properties);
 			properties["ControlType"] = "Combo Box";
 			properties["Values"] = string.Join(",", ControlValues.Select(value => value.Key + ":" + value.Value));
 		}
